@@ -29,6 +29,9 @@ public class GlobalDefines
     protected string currentGame = PlayerPrefs.GetString("currentGame", "GClassic");
     protected int muteSFX = PlayerPrefs.GetInt("muteSFX", 0);
     protected int muteMusik = PlayerPrefs.GetInt("muteMusik", 0);
+    //lama main dalam menit, jumlah babak dalam satu pertandingan
+    protected int lamaMain = 1;
+    protected int jumlahBabak = 5;
 
     public GlobalDefines()
     {
@@ -148,6 +151,16 @@ public class GlobalDefines
             muteMusik = value;
             PlayerPrefs.SetInt("muteMusik", muteMusik);
         }
+    }
+
+    public int LAMAMAIN
+    {
+        get { return lamaMain; }
+    }
+
+    public int JUMLAHBABAK
+    {
+        get { return jumlahBabak; }
     }
 
     public void getVersionIsFull()

@@ -7,7 +7,7 @@ public class Module : MonoBehaviour
     //------------------------------------------------------------------------
 
     //------------------------------------------------------------------------
-    public void FadeIn(SpriteRoot sprite, float dur, float delay)
+    public void FadeIn(SpriteRoot sprite, float dur, float delay = 0)
     {
         FadeSprite.Do(sprite, EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 0.0f),
                                                         new Color(1.0f, 1.0f, 1.0f, 1.0f),
@@ -16,7 +16,7 @@ public class Module : MonoBehaviour
     }
 
     //------------------------------------------------------------------------
-    public void FadeOut(SpriteRoot sprite, float dur, float delay)
+    public void FadeOut(SpriteRoot sprite, float dur, float delay = 0)
     {
         FadeSprite.Do(sprite, EZAnimation.ANIM_MODE.By, new Color(1.0f, 1.0f, 1.0f, 1.0f),
                                                         new Color(1.0f, 1.0f, 1.0f, 0.0f),
@@ -350,8 +350,9 @@ public class Module : MonoBehaviour
                     int.TryParse(GetItemPos(sourceString, i + 1), out intB);
 
                     if (intA > intB) {
-                        sourceString = SwapItemByPos(sourceString, i + 1, GetItemPos(sourceString, i));
+                        string itemA = GetItemPos(sourceString, i);
                         sourceString = SwapItemByPos(sourceString, i, GetItemPos(sourceString, i + 1));
+                        sourceString = SwapItemByPos(sourceString, i + 1, itemA);
                     }
                 }
             }
@@ -385,11 +386,13 @@ public class Module : MonoBehaviour
                     int.TryParse(GetItemPos(sourceString, i + 1), out intB);
 
                     if (intA > intB) {
-                        sourceString = SwapItemByPos(sourceString, i + 1, GetItemPos(sourceString, i));
+                        string itemA = GetItemPos(sourceString, i);
                         sourceString = SwapItemByPos(sourceString, i, GetItemPos(sourceString, i + 1));
+                        sourceString = SwapItemByPos(sourceString, i + 1, itemA);
 
-                        newOtherString = SwapItemByPos(newOtherString, i + 1, GetItemPos(newOtherString, i));
+                        string otherA = GetItemPos(newOtherString, i);
                         newOtherString = SwapItemByPos(newOtherString, i, GetItemPos(newOtherString, i + 1));
+                        newOtherString = SwapItemByPos(newOtherString, i + 1, otherA);
                     }
                 }
             }

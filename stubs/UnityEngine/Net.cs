@@ -1,0 +1,67 @@
+// Stand-in for the engine's WWW and WWWForm: real HTTP through HttpClient (which honours
+// http_proxy); file:/// URLs read the file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public sealed class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+    }
+
+    public sealed class WWW : IDisposable
+    {
+        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        readonly Task task;
+        byte[] data = new byte[0];
+        string failure;
+
+        public WWW(string url) : this(url, null) { }
+        public WWW(string url, WWWForm form)
+        {
+            this.url = url;
+            task = Fetch(url, form);
+            Engine.requests.Add(this);
+        }
+
+        async Task Fetch(string url, WWWForm form)
+        {
+            try
+            {
+                if (url.StartsWith("file://")) { data = await File.ReadAllBytesAsync(new Uri(url).LocalPath); return; }
+                using HttpResponseMessage response = form == null
+                    ? await client.GetAsync(url)
+                    : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                data = await response.Content.ReadAsByteArrayAsync();
+                if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+            }
+            catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
+        }
+
+        /// <summary>The frame waits for the answer, as though the network were instant.</summary>
+        internal void WaitDone() { try { task.Wait(TimeSpan.FromSeconds(25)); } catch (AggregateException) { } }
+
+        public string url { get; }
+        public bool isDone => task.IsCompleted;
+        public string error => isDone ? failure : null;
+        public byte[] bytes => isDone ? data : new byte[0];
+        public string text => Encoding.UTF8.GetString(bytes);
+        public Texture2D texture
+        {
+            get
+            {
+                var t = new Texture2D(8, 8);
+                t.LoadImage(bytes);
+                return t;
+            }
+        }
+        public void Dispose() { }
+    }
+}
