@@ -1,6 +1,7 @@
 // Builds scenes and Resources prefabs from the plain-text layouts in stubs/Layouts, the stand-in
 // for the engine's scene and prefab files. Format (two spaces an indent level):
-//   scene NAME | prefab PATH-PATTERN     an entry; '*' in a pattern matches any text
+//   scene NAME | prefab PATH-PATTERN     an entry; '*' in a pattern matches any text (an exact
+//                                        path wins, then the longest pattern)
 //     Object [@x,y,z] [inactive] [layer=N] [tag=T]   an object; deeper indent = child
 //       + Type field=value ...           a component (or Transform) and its fields or properties
 //   texture PATH-PATTERN                 a blank texture served at those paths
@@ -56,7 +57,8 @@ public sealed class LayoutLoader
     public Object Load(string path)
     {
         if (resources.TryGetValue(path, out Object found)) return found;
-        Entry entry = entries.FirstOrDefault(e => (e.kind == "prefab" || e.kind == "texture") && Matches(e.name, path));
+        Entry entry = entries.Where(e => (e.kind == "prefab" || e.kind == "texture") && Matches(e.name, path))
+            .OrderBy(e => e.name.Contains('*')).ThenByDescending(e => e.name.Length).FirstOrDefault();
         Object made = entry == null ? null : entry.kind == "texture" ? new Texture2D(8, 8) { name = path.Split('/')[^1] } : Build(entry, path, true);
         return resources[path] = made;
     }
