@@ -1,22 +1,40 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Drives the host player in-process, with PlayerPrefs and saves in a fresh folder.</summary>
+/// <summary>
+/// Drives the host player in-process as a fresh start: the scripts' static fields are set back to
+/// the values they started with, and PlayerPrefs and saves go to one folder, emptied unless the
+/// test starts the player again over what an earlier run kept.
+/// </summary>
 public sealed class Play
 {
+    public static readonly string Folder = Path.Combine(Path.GetTempPath(), "game-test-" + Environment.ProcessId);
+    static List<(FieldInfo field, object value)> statics;
+
     readonly StringWriter output = new StringWriter();
     public readonly Host Host;
 
-    public Play(string scene)
+    public Play(string scene, bool keepFiles = false)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+        if (!keepFiles && Directory.Exists(Folder)) Directory.Delete(Folder, true);
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
+        statics ??= StaticFields().Select(f => (f, f.GetValue(null))).ToList();
+        foreach (var (field, value) in statics) field.SetValue(null, value);
         Host = new Host(output);
         Host.Start(scene);
     }
+
+    static IEnumerable<FieldInfo> StaticFields() =>
+        new[] { typeof(Module).Assembly, typeof(UIManager).Assembly }.SelectMany(a => a.GetTypes())
+            .Where(t => t.Namespace != "UnityEngine" && !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly);
 
     /// <summary>Runs the commands, one a line, and returns what they printed.</summary>
     public string Run(params string[] commands)
