@@ -20,10 +20,13 @@ public sealed class Play
     readonly StringWriter output = new StringWriter();
     public readonly Host Host;
 
-    public Play(string scene, bool keepFiles = false)
+    public Play(string scene, bool keepFiles = false, string proxy = null)
     {
         if (!keepFiles && Directory.Exists(Folder)) Directory.Delete(Folder, true);
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
+        // The catalogue's web service is reached only through a proxy on this machine: by default a
+        // closed port (no connection), or the catalogue stand-in where a test starts it.
+        Environment.SetEnvironmentVariable("http_proxy", proxy ?? "http://127.0.0.1:9");
         statics ??= StaticFields().Select(f => (f, f.GetValue(null))).ToList();
         foreach (var (field, value) in statics) field.SetValue(null, value);
         Host = new Host(output);

@@ -1,5 +1,5 @@
-// Stand-in for the engine's WWW and WWWForm: real HTTP through HttpClient (which honours
-// http_proxy); file:/// URLs read the file.
+// Stand-in for the engine's WWW and WWWForm: real HTTP through HttpClient, through the proxy that
+// http_proxy names; file:/// URLs read the file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +18,14 @@ namespace UnityEngine
 
     public sealed class WWW : IDisposable
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        // A client a request, so that http_proxy is read as it is at the time of the request.
+        static HttpClient Client()
+        {
+            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+            if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(proxy);
+            return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(20) };
+        }
         readonly Task task;
         byte[] data = new byte[0];
         string failure;
@@ -36,6 +43,7 @@ namespace UnityEngine
             try
             {
                 if (url.StartsWith("file://")) { data = await File.ReadAllBytesAsync(new Uri(url).LocalPath); return; }
+                using HttpClient client = Client();
                 using HttpResponseMessage response = form == null
                     ? await client.GetAsync(url)
                     : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
