@@ -195,7 +195,7 @@ public class InputNama : MonoBehaviour {
 			uim.uiCameras[0].camera = KameraDialog;
 		}
 		if ((jlhInput >= 2) || (GlobalDefines.Instance.JENISPLAYER == 0)) {
-			skEnding sEnd = GameObject.Find("spEnding").GetComponent<skEnding>();
+			skEnding sEnd = GameObject.Find("sfEnding").GetComponent<skEnding>();
 			for (int i = 0; i < 2; i++) {
 				FadeSprite.Do(sEnd.tblSelectMatch[i], EZAnimation.ANIM_MODE.To, new Color(1, 1, 1, 1), 
 					EZAnimation.linear, 0f, 0f, null, null);

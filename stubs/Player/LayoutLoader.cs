@@ -2,7 +2,7 @@
 // for the engine's scene and prefab files. Format (two spaces an indent level):
 //   scene NAME | prefab PATH-PATTERN     an entry; '*' in a pattern matches any text (an exact
 //                                        path wins, then the longest pattern)
-//     Object [@x,y,z] [inactive] [layer=N] [tag=T]   an object; deeper indent = child
+//     Object [@x,y,z] [inactive] [layer=N] [tag=T]   an object ("A name" with spaces); deeper indent = child
 //       + Type field=value ...           a component (or Transform) and its fields or properties
 //   texture PATH-PATTERN                 a blank texture served at those paths
 //   layer N NAME                         one of the project's layers
@@ -104,7 +104,7 @@ public sealed class LayoutLoader
 
     static GameObject MakeObject(string text, bool prefab, string path, bool isRoot)
     {
-        string name = text.Split(' ')[0];
+        string name = text.StartsWith("\"") ? text.Substring(1, text.IndexOf('"', 1) - 1) : text.Split(' ')[0];
         if (name == "*" && isRoot) name = path.Split('/')[^1];
         GameObject go = prefab ? Engine.NewPrefabObject(name) : new GameObject(name);
         go.transform.localPosition = Position(text);
