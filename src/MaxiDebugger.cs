@@ -35,7 +35,7 @@ public class MaxiDebugger : MonoBehaviour
 		private IEnumerator delayMsgOut(object obj)
 		{
 				int maxlength = 35;
-				string[] tmpCheck = messageprint.Split(System.Environment.NewLine.ToCharArray());
+				string[] tmpCheck = messageprint.TrimEnd('\n').Split(System.Environment.NewLine.ToCharArray());
 				if (tmpCheck.Length >= maxlength) {
 						List<string> tmpstr = new List<string>();
 						
