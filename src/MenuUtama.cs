@@ -103,6 +103,8 @@ public class MenuUtama : MonoBehaviour {
 		int.TryParse( obj.transform.parent.transform.parent.name.Substring( 4 , 1 ) , out iUser );
 		
 		GlobalDefines.Instance.USERAKTIF = iUser ;
+		GlobalDefines.Instance.USERAKHIR = iUser ;
+		GlobalDefines.Instance.CURRENTGAME = "MenuUtama" ;
 
 		if ( GameObject.Find("sfLakom") != null)
 			DestroyImmediate(  GameObject.Find("sfLakom").gameObject );

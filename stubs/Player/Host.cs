@@ -4,6 +4,8 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 
@@ -15,7 +17,7 @@ public sealed class Host
     public Host(TextWriter output)
     {
         this.output = output;
-        System.Reflection.Assembly.Load("Assembly-CSharp");
+        ResetStatics(System.Reflection.Assembly.Load("Assembly-CSharp"));
         layouts = new LayoutLoader(Path.Combine(AppContext.BaseDirectory, "Layouts"));
         Engine.Reset();
         Engine.Output = line => { output.WriteLine(line); output.Flush(); };
@@ -24,6 +26,23 @@ public sealed class Host
     }
 
     public bool Quit => Engine.QuitRequested;
+
+    /// <summary>The game's static fields as a new process has them (tests start players in one
+    /// process): each is cleared, then its class's initializer runs again.</summary>
+    static void ResetStatics(Assembly game)
+    {
+        foreach (Type t in game.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer == null) continue;
+            var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+            ILGenerator il = rerun.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            rerun.Invoke(null, null);
+        }
+    }
 
     public void Start(string scene) => Engine.LoadLevelNow(scene);
 
