@@ -1,24 +1,15 @@
 using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
 public class MenuTests
 {
-    /// <summary>A player at scene; the catalogue fetch the menu starts goes to this machine.</summary>
-    static Play Start(string scene)
-    {
-        if (Environment.GetEnvironmentVariable("http_proxy") == null)
-            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:9");
-        return new Play(scene);
-    }
-
     static int Count(string text, string what) => Regex.Matches(text, Regex.Escape(what)).Count;
 
     [Fact]
     public void TheWholeFlowRunsFromTheLogoToAClassicGameAgainstTheComputer()
     {
-        var play = Start("Logo");
+        var play = new Play("Logo");
         Assert.Contains("scene MenuUtama", play.Run("wait 7"));
         Assert.Contains("Tips", play.Run("show Maximize_Tips"));
         Assert.Contains("nothing at", play.Run("tap Maximize_Tips/Background/Close", "wait 1.1", "show Maximize_Tips"));
@@ -34,7 +25,7 @@ public class MenuTests
     [Fact]
     public void EachPlayersButtonsOpenTheirScreenOnceAndEscapeQuits()
     {
-        var play = Start("MenuUtama");
+        var play = new Play("MenuUtama");
         play.Run("wait 0.2", "tap User1/Tombol/sfTblPlay", "tap User0/Tombol/sfTblOptions", "wait 1.2");
         string shown = play.Run("show");
         Assert.Contains("SelectMatch", shown);
@@ -43,12 +34,12 @@ public class MenuTests
         Assert.Equal(1, GlobalDefines.Instance.USERAKTIF);
         Assert.DoesNotContain("scene", play.Run("wait 1"));
 
-        play = Start("MenuUtama");
+        play = new Play("MenuUtama");
         play.Run("wait 0.2", "tap User0/Tombol/sfTblOptions", "wait 1.2");
         Assert.Contains("tblSound", play.Run("show Options"));
         Assert.Equal(0, GlobalDefines.Instance.USERAKTIF);
 
-        play = Start("MenuUtama");
+        play = new Play("MenuUtama");
         Assert.Contains("quit", play.Run("wait 0.2", "key Escape"));
         Assert.True(play.Host.Quit);
     }
@@ -56,11 +47,11 @@ public class MenuTests
     [Fact]
     public void MatchSelectionLeadsToTypesOrBackToTheMenuOnce()
     {
-        var play = Start("SelectMatch");
+        var play = new Play("SelectMatch");
         Assert.Contains("scene SelectType", play.Run("wait 0.1", "tap tblClassic", "wait 0.2"));
         Assert.Equal("GClassic", GlobalDefines.Instance.CURRENTGAME);
 
-        play = Start("SelectMatch");
+        play = new Play("SelectMatch");
         play.Run("wait 0.1", "tap tblBack", "tap tblBack", "wait 0.6");
         string shown = play.Run("show");
         Assert.Equal(1, Count(shown, "User0(Clone) pos=(0,-"));
@@ -73,7 +64,7 @@ public class MenuTests
     [Fact]
     public void MonsterBattleIsLockedWhileUnpaid()
     {
-        var play = Start("SelectMatch");
+        var play = new Play("SelectMatch");
         Assert.Contains("Btn_Lock", play.Run("wait 0.1", "show SelectMatch"));
         Assert.DoesNotContain("BtnBuy", play.Run("show SelectMatch"));
         Assert.DoesNotContain("scene", play.Run("tap tblMonsterBattle", "wait 1"));
@@ -87,7 +78,7 @@ public class MenuTests
     [Fact]
     public void TypeSelectionHidesTheOpponentsUntilACountIsChosen()
     {
-        var play = Start("SelectType");
+        var play = new Play("SelectType");
         Assert.Contains("optPlayer0 hidden", play.Run("wait 0.1", "show SelectType"));
         Assert.DoesNotContain("scene", play.Run("tap optPlayer0", "wait 0.5"));
         Assert.Equal(-1, GlobalDefines.Instance.JENISPLAYER);
@@ -96,14 +87,14 @@ public class MenuTests
         Assert.Equal(3, GlobalDefines.Instance.JENISJUMLAHKARTU);
         Assert.Equal(1, GlobalDefines.Instance.JENISPLAYER);
 
-        play = Start("SelectType");
+        play = new Play("SelectType");
         Assert.Contains("scene SelectMatch", play.Run("wait 0.1", "tap tblBack", "wait 0.2"));
     }
 
     [Fact]
     public void LoadingAddsTwoDotsASecondThenLoadsTheGame()
     {
-        var play = Start("Loading");
+        var play = new Play("Loading");
         Assert.Equal(0, Count(play.Run("wait 1.5", "show"), "spBulat"));
         Assert.Equal(2, Count(play.Run("wait 1", "show"), "spBulat"));
         Assert.Equal(4, Count(play.Run("wait 1", "show"), "spBulat"));
@@ -115,29 +106,24 @@ public class MenuTests
     [Fact]
     public void OptionsToggleAndKeepTheSoundsShowCreditsAndGoBackOnce()
     {
-        var play = Start("Options");
+        var play = new Play("Options");
         play.Run("wait 0.2", "tap tblSound", "tap tblMusik", "wait 0.1");
         string shown = play.Run("show");
         Assert.Contains("tblSound frame=1", shown);
         Assert.Contains("SFX pos=(0,0,999)", shown);
         Assert.Contains("BGMUmum pos=(0,0,999)", shown);
 
-        var output = new StringWriter();
-        var again = new Host(output);
-        again.Start("Options");
-        again.Run("wait 0.2");
-        again.Run("show");
-        Assert.Contains("tblSound frame=1", output.ToString());
-        Assert.Contains("tblMusik frame=1", output.ToString());
-        Assert.Contains("SFX pos=(0,0,999)", output.ToString());
-        again.Run("tap tblSound");
-        again.Run("tap tblMusik");
-        again.Run("show");
-        Assert.Contains("tblSound frame=0", output.ToString());
-        Assert.Contains("SFX pos=(0,0,-1)", output.ToString());
-        Assert.Contains("BGMUmum pos=(0,0,-1)", output.ToString());
+        var again = new Play("Options", keepFiles: true);
+        string kept = again.Run("wait 0.2", "show");
+        Assert.Contains("tblSound frame=1", kept);
+        Assert.Contains("tblMusik frame=1", kept);
+        Assert.Contains("SFX pos=(0,0,999)", kept);
+        string toggled = again.Run("tap tblSound", "tap tblMusik", "show");
+        Assert.Contains("tblSound frame=0", toggled);
+        Assert.Contains("SFX pos=(0,0,-1)", toggled);
+        Assert.Contains("BGMUmum pos=(0,0,-1)", toggled);
 
-        play = Start("MenuUtama");
+        play = new Play("MenuUtama");
         play.Run("wait 0.2", "tap User0/Tombol/sfTblOptions", "wait 1.2", "tap tblCredits", "wait 20");
         Assert.Contains("Credits pos", play.Run("show"));
         Assert.DoesNotContain("Options", play.Run("show"));

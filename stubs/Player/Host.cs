@@ -4,8 +4,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using System.Text;
 using UnityEngine;
 
@@ -17,7 +15,7 @@ public sealed class Host
     public Host(TextWriter output)
     {
         this.output = output;
-        ResetStatics(System.Reflection.Assembly.Load("Assembly-CSharp"));
+        System.Reflection.Assembly.Load("Assembly-CSharp");
         layouts = new LayoutLoader(Path.Combine(AppContext.BaseDirectory, "Layouts"));
         Engine.Reset();
         Engine.Output = line => { output.WriteLine(line); output.Flush(); };
@@ -26,23 +24,6 @@ public sealed class Host
     }
 
     public bool Quit => Engine.QuitRequested;
-
-    /// <summary>The game's static fields as a new process has them (tests start players in one
-    /// process): each is cleared, then its class's initializer runs again.</summary>
-    static void ResetStatics(Assembly game)
-    {
-        foreach (Type t in game.GetTypes().Where(t => !t.ContainsGenericParameters))
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (t.TypeInitializer == null) continue;
-            var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
-            ILGenerator il = rerun.GetILGenerator();
-            il.Emit(OpCodes.Call, t.TypeInitializer);
-            il.Emit(OpCodes.Ret);
-            rerun.Invoke(null, null);
-        }
-    }
 
     public void Start(string scene) => Engine.LoadLevelNow(scene);
 
@@ -90,7 +71,8 @@ public sealed class Host
         GameObject go = GameObject.Find(parts[0]);
         var control = go ? go.GetComponent<AutoSpriteControlBase>() : null;
         if (control == null) { output.WriteLine("nothing to tap at " + parts[0]); return; }
-        UIManager.instance.Tap(control, go.transform.position + new Vector3(0, dy, 0));
+        try { UIManager.instance.Tap(control, go.transform.position + new Vector3(0, dy, 0)); }
+        catch (Exception e) { Debug.LogException(e); }
         Frames(1);
     }
 
