@@ -136,7 +136,6 @@ public class PurchaseTests
         GlobalDefines.lockAds = true;
         Assert.Equal(0, MaxiAds.GetReadyInterstitialAds());
         Assert.DoesNotContain("ads:", play.Run("wait 20"));
-        new AndroidJavaClass(Plugin).SetStatic("InterstitialAd_Ready", 0);
     }
 
     [Fact]
