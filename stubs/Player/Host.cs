@@ -71,7 +71,8 @@ public sealed class Host
         GameObject go = GameObject.Find(parts[0]);
         var control = go ? go.GetComponent<AutoSpriteControlBase>() : null;
         if (control == null) { output.WriteLine("nothing to tap at " + parts[0]); return; }
-        UIManager.instance.Tap(control, go.transform.position + new Vector3(0, dy, 0));
+        try { UIManager.instance.Tap(control, go.transform.position + new Vector3(0, dy, 0)); }
+        catch (Exception e) { Debug.LogException(e); }
         Frames(1);
     }
 
@@ -104,9 +105,11 @@ public sealed class Host
     static string Shows(Component c) => c switch
     {
         SpriteText s => " text=\"" + s.Text + "\"" + (s.IsHidden() ? " hidden" : ""),
+        UITextField f => " text=\"" + f.Text + "\"",
         UIProgressBar b => FormattableString.Invariant($" value={b.Value:0.##}"),
         SpriteBase s => (s.IsHidden() ? " hidden" : "") + " frame=" + s.FrameIndex + FormattableString.Invariant($" alpha={s.color.a:0.##}"),
         SpriteRoot s => (s.IsHidden() ? " hidden" : "") + FormattableString.Invariant($" alpha={s.color.a:0.##}"),
+        Renderer r when r.material.mainTexture != null => " texture=" + r.material.mainTexture.name,
         _ => "",
     };
 }
