@@ -104,7 +104,7 @@ public sealed class Host
 
     static string Shows(Component c) => c switch
     {
-        SpriteText s => " text=\"" + s.Text + "\"" + (s.IsHidden() ? " hidden" : ""),
+        SpriteText s => " text=\"" + s.Text + "\"" + (s.font != null ? " font=" + s.font.name : "") + (s.IsHidden() ? " hidden" : ""),
         UITextField f => " text=\"" + f.Text + "\"",
         UIProgressBar b => FormattableString.Invariant($" value={b.Value:0.##}"),
         SpriteBase s => (s.IsHidden() ? " hidden" : "") + " frame=" + s.FrameIndex + FormattableString.Invariant($" alpha={s.color.a:0.##}"),

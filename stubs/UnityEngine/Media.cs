@@ -70,7 +70,20 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material material = new Material();
+        /// <summary>The material as set; copies of an object share it.</summary>
+        public Material sharedMaterial = new Material();
+        bool own;
+        /// <summary>The renderer's own material: on first use a copy of sharedMaterial, as in the engine.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!own) sharedMaterial = new Material { name = sharedMaterial.name, mainTexture = sharedMaterial.mainTexture, color = sharedMaterial.color };
+                own = true;
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; own = false; }
+        }
     }
 
     public sealed class MeshRenderer : Renderer { }
