@@ -109,7 +109,7 @@ public sealed class Host
         UIProgressBar b => FormattableString.Invariant($" value={b.Value:0.##}"),
         SpriteBase s => (s.IsHidden() ? " hidden" : "") + " frame=" + s.FrameIndex + FormattableString.Invariant($" alpha={s.color.a:0.##}"),
         SpriteRoot s => (s.IsHidden() ? " hidden" : "") + FormattableString.Invariant($" alpha={s.color.a:0.##}"),
-        Renderer r when r.material.mainTexture != null => " texture=" + r.material.mainTexture.name,
+        Renderer r when r.sharedMaterial?.mainTexture != null => " texture=" + r.sharedMaterial.mainTexture.name,
         _ => "",
     };
 }
