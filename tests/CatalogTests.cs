@@ -35,7 +35,7 @@ public class CatalogTests
         Assert.Equal(File.ReadAllBytes(Path.Combine(CatalogServer.DataFolder, "v.2.1", "productsEngPlayStore.txt")), file);
         Assert.Equal(Convert.ToHexString(MD5.HashData(file)).ToLowerInvariant(), PlayerPrefs.GetString("_ProductFile_HashCode"));
         Assert.Equal("WORD_HUNT", Katalog_GameSaveLoad._StoreAppData.productList[4].textField01);
-        Assert.Equal("http://catalog.example/buy/flip-card-battle-full", Katalog_GlobalDefines.Instance.LINK_BUY_FULL);
+        Assert.Equal("http://catalog.example/buy/this-game-full", Katalog_GlobalDefines.Instance.LINK_BUY_FULL);
     }
 
     [Fact]
