@@ -129,7 +129,7 @@ public class GMatch3 : MonoBehaviour {
 
             case 300:
                 waktu = totalWaktu-(Time.time-waktuLalu);
-                for (int i=0; i<2; i++) txtWaktu[i].Text = Mathf.Round(waktu).ToString();
+                for (int i=0; i<2; i++) txtWaktu[i].Text = Mathf.RoundToInt(waktu).ToString();
                 if (waktu<=0) {
                     waktu = 0;
                     waktuLalu = Time.time;

@@ -124,7 +124,9 @@ public class GameTests
         Assert.Equal(24, Table.Cards(play).Count(c => c.closed));
         play.Run("wait 27");
         Assert.Matches(@"spWaktu0 value=0.5 [^\n]*\n[^\n]*\n\s*txtWaktu0 text=""30""", play.Run("show"));
-        play.Run("wait 31");
+        string end = play.Run("wait 31", "show");
+        Assert.Contains("txtWaktu0 text=\"0\"", end);
+        Assert.Contains("txtWaktu1 text=\"0\"", end);
         Assert.Empty(Table.Cards(play));
         Assert.Equal(("1", "0"), (Table.Text(play, "txtBabak0"), Table.Text(play, "txtBabak1")));
         Assert.Matches(@"Latar frame=0 .*\n\s*txtSkor text=""1""", play.Run("show sfBabak"));

@@ -57,7 +57,6 @@ public class ScoreTests
     public void TwoPlayersGetADialogEachThenTheEndingButtons()
     {
         var play = Fresh("InputNama", 1);
-        GameObject.Find("INPUTNAMA").GetComponent<InputNama>().setUser(0, 1);
         Assert.Contains("tblMenu1 frame=0 alpha=0 ", play.Run("wait 2", "tap tblClose", "wait 0.6", "show"));
         Assert.Equal("Player 1=12", Saved(1));
         play.Run("wait 1.5", "type Cici", "wait 0.1", "tap tblOK", "wait 0.6");

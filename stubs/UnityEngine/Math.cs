@@ -134,6 +134,7 @@ namespace UnityEngine
         public static float Sqrt(float f) => MathF.Sqrt(f);
         public static float Abs(float f) => MathF.Abs(f);
         public static float Round(float f) => MathF.Round(f, MidpointRounding.ToEven);
+        public static int RoundToInt(float f) => (int)Round(f);
         public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
         public static float Clamp(float f, float lo, float hi) => f < lo ? lo : f > hi ? hi : f;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
