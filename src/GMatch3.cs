@@ -137,6 +137,7 @@ public class GMatch3 : MonoBehaviour {
                         if (transform.GetChild(i).name.Substring(0,5)=="Kartu") transform.GetChild(i).GetComponent<skKartu>().selesai();
                     AudioSource sMenang = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/sfxMenang",typeof(AudioSource)), 
                         new Vector3(0, 0, -1 + (1000 * GlobalDefines.Instance.MUTESFX)), Quaternion.identity) as AudioSource;
+                    for (int i=0; i<2; i++) int.TryParse(txtPlayer[i].Text,out skorUser[i]);
                     if (iBabak>=(GlobalDefines.Instance.JUMLAHBABAK-1) && skorUser[0]!=skorUser[1]) 
                             spEnding = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfEnding",typeof(skDialogWin)), 
                             new Vector3(2000, 0, 0), Quaternion.identity) as skDialogWin;
@@ -269,7 +270,7 @@ public class GMatch3 : MonoBehaviour {
         int idxJenisSoal = (idxInput<4)?14:27;
         iSoal = Random.Range(1,idxJenisSoal+1);
         sSoal = mdl.CreateSequensialNumber(14*idxInput,14*idxInput+idxJenisSoal-1);
-        iSoal = Random.Range(0,idxJenisSoal);
+        iSoal = Random.Range(1,idxJenisSoal+1);
         string urutanSoal = mdl.CreateSequensialNumber(0,jlhKartu-1);
         urutanSoal = mdl.RandomItemInString(urutanSoal);
         int iJlhUrut = mdl.GetItemCount(urutanSoal);

@@ -617,7 +617,7 @@ public class GMonsterBattle : MonoBehaviour
 				
 				return;
 			}
-			else if(obj.name.Substring(0,13) == "tblOptionsGMB" && !GlobalDefines.lockGame)
+			else if(obj.name.StartsWith("tblOptionsGMB") && !GlobalDefines.lockGame)
 			{
 				GlobalDefines.lockGame = true;
 				

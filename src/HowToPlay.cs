@@ -40,6 +40,7 @@ public class HowToPlay : MonoBehaviour {
 
 		noSlide = 0;
 
+		Destroy(Texture);
 		Texture = Resources.Load("BELVAVIA_FlipCardBattle/Games/HowToPlay/" + GlobalDefines.Instance.CURRENTGAME + "/" + noSlide)
 			as Texture2D;
 		

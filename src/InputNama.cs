@@ -2,9 +2,9 @@
  * Shows a name-entry dialog after a match and saves one player's shown score into the saved player
  * list, under the game mode of the loaded scene. Start picks the mode index from the scene name
  * and bounces the dialog in. When that animation ends, the touch keyboard opens and Update copies
- * its text into the field every frame. Either button saves the score, may spawn a second dialog
- * for the other player, then shrinks this one and destroys it. setUser must run before a button is
- * pressed, since it fixes which score label is read.
+ * its text into the field every frame. The first tap on either button saves the score, may spawn a
+ * second dialog for the other player, then shrinks this one, closes the keyboard and destroys it.
+ * setUser must run before a button is pressed, since it fixes which score label is read.
  */
 using UnityEngine;
 using System.Xml.Serialization;
@@ -94,6 +94,7 @@ public class InputNama : MonoBehaviour {
 	}
 	
 	private void klikTombol(IUIObject obj){
+		if (urut == 200) return;
 		AudioSource aSound = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/Pencet", 
 			typeof(AudioSource)), new Vector3(0,0,-10 + (1000 * GlobalDefines.Instance.MUTESFX)), 
 			Quaternion.identity) as AudioSource;
@@ -176,6 +177,7 @@ public class InputNama : MonoBehaviour {
 			
 			sInput.setUser((userInput + 1) % 2, jlhInput + 1);
 		}
+		urut = 200;
 		AnimateScale.Do( this.gameObject, EZAnimation.ANIM_MODE.To, new Vector3(0, 0, 0), 
 			       EZAnimation.bounceOut, 0.5f, 0f, null, udahIlang);
 		
@@ -207,6 +209,7 @@ public class InputNama : MonoBehaviour {
 					EZAnimation.linear, 0f, 0f, null, null);
 			}
 		}
+		if (kibot != null) kibot.active = false;
 		Destroy(this.gameObject);
 	}
 

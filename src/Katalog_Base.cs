@@ -84,6 +84,7 @@ public class Katalog_Base : MonoBehaviour
         // Time.time is scaled game time, so the 15 second limit below counts game seconds and
         // stops advancing while the time scale is zero.
         float now = Time.time;
+        isRequestTimeOut = false;
         while (!wwwReturnSQL.isDone)
         {
             if ((Time.time - now) >= 15F)
@@ -97,6 +98,7 @@ public class Katalog_Base : MonoBehaviour
         // On timeout the request is dropped, and callers read a null wwwReturnSQL as "no reply".
         if (isRequestTimeOut)
         {
+            wwwReturnSQL.Dispose();
             wwwReturnSQL = null;
             yield return null;
         }
@@ -163,9 +165,10 @@ public class Katalog_Base : MonoBehaviour
     {
         WWW www = new WWW(Katalog_GlobalDefines.Instance.DOWNLOAD_URL + _FileName);
         yield return www;
+        if (www.error != null) yield break;
 
         // The reply is written unchanged over any earlier file of the same name, which is the file
-        // loadDataProducts reads next.
+        // loadDataProducts reads next. A failed download leaves that file and its hash as they were.
         System.IO.StreamWriter swriter = new System.IO.StreamWriter(_FileLocation + "/" + _FileName);
         swriter.Write(www.text);
         swriter.Close();
@@ -182,7 +185,7 @@ public class Katalog_Base : MonoBehaviour
         // Example: with news entries A (date d1) and B (date d2) followed by a plain entry, two
         // saved dates are checked, ProductDate[0] and ProductDate[1]. If d1 matches one of them
         // but d2 matches neither, B counts as new, newsUpdate is set and true is returned.
-        bool newsValue = true;
+        bool newsValue = false;
         if (Katalog_GameSaveLoad._StoreAppData == null)
         {
             return false;
@@ -225,8 +228,8 @@ public class Katalog_Base : MonoBehaviour
             }
         }
 
-        // With no catalogue loaded the result is false; otherwise it is the verdict for the last
-        // news entry checked.
+        // With no catalogue loaded, or no news in it, the result is false; otherwise it is the
+        // verdict for the last news entry checked.
         return newsValue;
     }
 

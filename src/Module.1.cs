@@ -231,7 +231,7 @@ public class Module : MonoBehaviour
                 inStr = GetItemPos(sourceString, i);
 
                 if (i == pos) {
-                    str = AddItem(str, addString);
+                    str = AddItem(AddItem(str, addString), inStr);
                 } else {
                     str = AddItem(str, inStr);
                 }
@@ -419,7 +419,7 @@ public class Module : MonoBehaviour
     //------------------------------------------------------------------------
     public int FindGreatest(string sourceString) {
         int nCount = GetItemCount(sourceString);
-        int retInt = 0;
+        int retInt = int.MinValue;
         int currInt = 0;
 
         for (int i = 1; i <= nCount; i++) {
@@ -432,7 +432,7 @@ public class Module : MonoBehaviour
     //------------------------------------------------------------------------
     public int FindGreatest(string sourceString, ref int idx) {
         int nCount = GetItemCount(sourceString);
-        int retInt = 0;
+        int retInt = int.MinValue;
         int currInt = 0;
 
         for (int i = 1; i <= nCount; i++) {

@@ -86,7 +86,7 @@ public class SpriteFrameAnimation : MonoBehaviour, IFrameAnimatable, IObjMaxi
             
             AdvFrameTime = Timing_Anim_Code / AnimasiAnimCode[Index_Anim_Code].DelayAnimCode;
 
-            while (AdvFrameTime >= 1)
+            while (AdvFrameTime >= 1 && animating)
             {
                 AdvFrameTime -= 1;
                 Timing_Anim_Code -= AnimasiAnimCode[Index_Anim_Code].DelayAnimCode;

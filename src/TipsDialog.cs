@@ -88,14 +88,15 @@ public class TipsDialog : Katalog_Base
     }
 
     /// <summary>
-    /// Only entries that are not news go into dataProducts, each with a parallel "none" title and
-    /// an empty sprite slot; with none, no button or loading animation is created.
+    /// Only entries that are neither news nor this build's own product go into dataProducts, each
+    /// with a parallel "none" title and an empty sprite slot; with none, no button or loading
+    /// animation is created.
     /// </summary>
     void initTipsDialog()
     {
         for (int i = 0; i < Katalog_GameSaveLoad._StoreAppData.productList.Length; i++)
         {
-            if (Katalog_GameSaveLoad._StoreAppData.productList[i].productNews == false)
+            if (Katalog_GameSaveLoad._StoreAppData.productList[i].productNews == false && Katalog_GameSaveLoad._StoreAppData.productList[i].textField01 != _Product_Name)
             {
                 dataProducts.Add(Katalog_GameSaveLoad._StoreAppData.productList[i]);
 

@@ -297,6 +297,11 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
         }
         else
         {
+            if (AnimationDefault.delay == 0)
+            {
+                AnimationDefault.delay = 0.1f;
+            }
+
             AdvFrameTime = Timing_Anim_Code / AnimationDefault.delay;
 
             while ((AdvFrameTime >= 1f && Index_Anim_Code == -1))
@@ -1126,9 +1131,9 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
                         for (int i = hits.Length - 1; i > 0; i--)
                         {
 
-                            if (hits[i].collider.gameObject.GetComponent("IUIObject") != null)
+                            if (hits[i].collider.gameObject.GetComponent(typeof(IUIObject)) != null)
                             {
-                                IUIObject retargetIUI = (IUIObject)hits[i].collider.gameObject.GetComponent("IUIObject");
+                                IUIObject retargetIUI = (IUIObject)hits[i].collider.gameObject.GetComponent(typeof(IUIObject));
 
                                 if (retargetIUI.name != name)
                                 {

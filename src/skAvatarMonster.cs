@@ -10,7 +10,7 @@ public class skAvatarMonster : MonoBehaviour {
 		saya = GetComponent<SpriteFrameAnimation>();
 		mdl = GameObject.Find("Modul").GetComponent<Module>();
 		for (int i=0; i<4;i++){
-        	mdl.setAnimasi(saya, mdl.CreateSequensialNumber(i+40*i+1,40*(i+1)),true);
+        	mdl.setAnimasi(saya, mdl.CreateSequensialNumber(40*i+1,40*(i+1)),true);
 		}
 		urut=0;
 	}	

@@ -154,7 +154,7 @@ public class skKartu : MonoBehaviour {
 							acakSoal = mdl.AddItem(acakSoal, mdl.GetItemPos(sBankSoal, noSoal));
 						}
 						noSoal++;
-						if (noSoal >= mdl.GetItemCount(sBankSoal))
+						if (noSoal > mdl.GetItemCount(sBankSoal))
 						{
 							noSoal = 1;
 						}
@@ -453,6 +453,7 @@ public class skKartu : MonoBehaviour {
 				}
 			}
 		}
+		if (urut == 350) return;
 		urut = 270;
 		if (jlhPilihan < jlhBuka)
 			periksaSisa();

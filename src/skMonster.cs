@@ -225,6 +225,7 @@ public class skMonster : MonoBehaviour
 						arahkanSaya();
 						saya.playAnimCode(0);
 						urut = 0;
+						break;
 					}
 					
 					posBaru.x += kecepatan * Time.deltaTime * Mathf.Cos(sudut * Mathf.Deg2Rad);

@@ -31,8 +31,8 @@ public class skPanel : MonoBehaviour {
             int noKolom = i % (int)jlhKolom;
             int noBaris = (i - (i % (int)jlhKolom)) / (int)jlhKolom;
             Vector3 posNan = rsPos;
-            posNan.x += lebarItem * noKolom;
-            posNan.y += tinggiItem * noBaris;
+            posNan.x += (lebarItem + spasiHorizontal) * noKolom;
+            posNan.y += (tinggiItem + spasiVertikal) * noBaris;
             Item[i].transform.position = posNan;
         }
     }

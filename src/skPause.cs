@@ -97,6 +97,7 @@ public class skPause : MonoBehaviour {
                     }
                 }
                 uim.uiCameras[0].camera = KameraGame;
+                uim.uiCameras[1].camera = KameraGame;
                 Destroy(this.gameObject);
             }
         }

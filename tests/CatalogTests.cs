@@ -4,7 +4,9 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Product = Katalog_SaveStructure.StoreApp.product;
@@ -17,6 +19,29 @@ public class CatalogTests
     static (TcpListener, string) Serve()
     {
         TcpListener server = CatalogServer.Start(0);
+        return (server, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+    }
+
+    /// <summary>A service on a free port that answers the update check with a new hash and fails
+    /// every other request, and the proxy setting that reaches it.</summary>
+    static (TcpListener, string) Failing()
+    {
+        var server = new TcpListener(IPAddress.Loopback, 0);
+        server.Start();
+        Task.Run(async () =>
+        {
+            for (TcpClient client; (client = await server.AcceptTcpClientAsync()) != null;)
+                using (client)
+                {
+                    var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                    string request = reader.ReadLine(), length = "0";
+                    for (string line; !string.IsNullOrEmpty(line = reader.ReadLine());)
+                        if (line.StartsWith("Content-Length:")) length = line.Substring(15).Trim();
+                    reader.Read(new char[int.Parse(length)]);
+                    client.GetStream().Write(Encoding.ASCII.GetBytes(request.Contains("createXML")
+                        ? "HTTP/1.1 200 OK\r\nContent-Length: 3\r\nConnection: close\r\n\r\nnew" : "HTTP/1.1 500 Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                }
+        });
         return (server, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
     }
 
@@ -36,6 +61,14 @@ public class CatalogTests
         Assert.Equal(Convert.ToHexString(MD5.HashData(file)).ToLowerInvariant(), PlayerPrefs.GetString("_ProductFile_HashCode"));
         Assert.Equal("WORD_HUNT", Katalog_GameSaveLoad._StoreAppData.productList[4].textField01);
         Assert.Equal("http://catalog.example/buy/this-game-full", Katalog_GlobalDefines.Instance.LINK_BUY_FULL);
+
+        // A failed download of a changed file keeps the cached file and its hash.
+        string hash = PlayerPrefs.GetString("_ProductFile_HashCode");
+        (server, string failing) = Failing();
+        new Play("Logo", keepFiles: true, proxy: failing).Run("wait 1");
+        server.Stop();
+        Assert.Equal(file, File.ReadAllBytes(Path.Combine(Play.Folder, "productsEngPlayStore.txt")));
+        Assert.Equal(hash, PlayerPrefs.GetString("_ProductFile_HashCode"));
     }
 
     [Fact]
@@ -88,12 +121,22 @@ public class CatalogTests
         string tips = play.Run("wait 7", "show Maximize_Tips");
         Assert.Matches("Content text=\"(Find the pairs|Play against)", tips);
         Match product = Regex.Match(tips, @"(product_\d) .*\n *_ProductImage texture=");
-        string link = new[] { "memory-match", "own", "word-hunt", "tower-stack" }[product.Groups[1].Value[^1] - '0'];
+        string link = new[] { "memory-match", "word-hunt", "tower-stack" }[product.Groups[1].Value[^1] - '0'];
         Assert.Contains("url: http://catalog.example/apps/" + link, play.Run("tap Maximize_Tips/Background/" + product.Groups[1].Value));
         Assert.Contains("nothing at", play.Run("tap Close", "wait 1.1", "show Maximize_Tips"));
         play.Run("tap tblMoreGames", "wait 1", "tap Back", "wait 0.5");
         Assert.Contains("nothing at", play.Run("show Maximize_Tips"));
         server.Stop();
+
+        // With this build the only product besides the news, the tip shows alone.
+        play = new Play("MenuUtama");
+        Katalog_Base.buildSaveStructure = false;
+        Product own = Entry("own.png");
+        own.textField01 = "FLIP_CARD_BATTLE_FREE";
+        Katalog_GameSaveLoad._StoreAppData = Catalogue(Entry("news.png", true), own);
+        Assert.True(Task.Run(() => tips = play.Run("wait 1", "show Maximize_Tips")).Wait(TimeSpan.FromSeconds(30)));
+        Assert.Contains("Content text=", tips);
+        Assert.DoesNotContain("product_", tips);
     }
 
     [Fact]
@@ -114,6 +157,8 @@ public class CatalogTests
     public void NewsAreNewUntilEachDateIsStored()
     {
         new Play("Logo");
+        Assert.False(Katalog_Base.isAnyNewsUpdate());
+        Katalog_GameSaveLoad._StoreAppData = Catalogue(Entry("c"));
         Assert.False(Katalog_Base.isAnyNewsUpdate());
         Katalog_GameSaveLoad._StoreAppData = Catalogue(Entry("a", true, "d1"), Entry("b", true, "d2"), Entry("c"));
         PlayerPrefs.SetString("ProductDate[0]", "d2");

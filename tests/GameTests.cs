@@ -130,6 +130,16 @@ public class GameTests
         Assert.Empty(Table.Cards(play));
         Assert.Equal(("1", "0"), (Table.Text(play, "txtBabak0"), Table.Text(play, "txtBabak1")));
         Assert.Matches(@"Latar frame=0 .*\n\s*txtSkor text=""1""", play.Run("show sfBabak"));
+        // The last round is judged by its own scores: after three more won rounds a tie gives
+        // another round, not the ending.
+        for (int round = 2; round <= 5; round++)
+        {
+            play.Run("tap sfBabak/Bawah/tblPlay", "wait 6");
+            if (round < 5) Table.Take(play, 0, 1, 3);
+            play.Run("wait 61");
+        }
+        Assert.Matches(@"\nsfBabak pos", play.Run("show"));
+        Assert.DoesNotContain("exception", play.All);
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class ModuleTests
         Assert.Equal(3, mdl.GetItemCount("10,20,30"));
         Assert.Equal("1", mdl.AddItem("", "1"));
         Assert.Equal("1,2", mdl.AddItem("1", "2"));
-        Assert.Equal("1,9,3", mdl.AddItem("1,2,3", "9", 2));
+        Assert.Equal("1,9,2,3", mdl.AddItem("1,2,3", "9", 2));
         Assert.Equal("1,2,3,9", mdl.AddItem("1,2,3", "9", 7));
         Assert.Equal("1,3", mdl.CutText("1,2,3", 2));
         Assert.Equal("1,5", mdl.CutText("1,2,3,4,5", 2, 4));

@@ -55,7 +55,7 @@ namespace UnityEngine
         /// <summary>Types into the keyboard opened last (the host's `type`); false when none is open.</summary>
         public static bool Type(string text)
         {
-            if (last == null) return false;
+            if (last == null || !last.active) return false;
             last.text = text;
             return true;
         }
