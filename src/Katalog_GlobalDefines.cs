@@ -13,10 +13,10 @@ public class Katalog_GlobalDefines
     protected string productName = "FLIP_CARD_BATTLE";
     protected string productLang = "Eng"; // Ind, Eng
     protected string storeName = "PlayStore"; // App | Play
-    protected string sqlURL = "http://www.almera.com/pageDbMobile/createXML.php";
-    protected string downloadURL = "http://www.almera.com/pageDbMobile/v.2.1/";
-    protected string imageURL = "http://www.almera.com/pageDbMobile/Images/";
-    protected string getLinkURL = "http://www.almera.com/pageDbMobile/getLink.php";
+    protected string sqlURL = "https://www.almera.com/pageDbMobile/createXML.php";
+    protected string downloadURL = "https://www.almera.com/pageDbMobile/v.2.1/";
+    protected string imageURL = "https://www.almera.com/pageDbMobile/Images/";
+    protected string getLinkURL = "https://www.almera.com/pageDbMobile/getLink.php";
 
     protected string linkBuyFull = string.Empty;
 

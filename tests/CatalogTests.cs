@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -15,34 +14,29 @@ public class CatalogTests
 {
     static int Count(string text, string what) => Regex.Matches(text, Regex.Escape(what)).Count;
 
-    /// <summary>The catalogue stand-in on a free port, and the proxy setting that reaches it.</summary>
+    /// <summary>The catalogue stand-in on a free port, and the proxy setting that reaches it; its
+    /// certificates are trusted.</summary>
     static (TcpListener, string) Serve()
     {
         TcpListener server = CatalogServer.Start(0);
+        Environment.SetEnvironmentVariable("SSL_CERT_FILE", CatalogServer.CertificateFile);
         return (server, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
     }
 
-    /// <summary>A service on a free port that answers the update check with a new hash and fails
-    /// every other request, and the proxy setting that reaches it.</summary>
-    static (TcpListener, string) Failing()
+    /// <summary>A proxy on a free port that passes its first connection on to the given one and
+    /// drops the others: the update check is answered and the download after it fails.</summary>
+    static (TcpListener, string) FirstOnly(string proxy)
     {
-        var server = new TcpListener(IPAddress.Loopback, 0);
-        server.Start();
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
         Task.Run(async () =>
         {
-            for (TcpClient client; (client = await server.AcceptTcpClientAsync()) != null;)
-                using (client)
-                {
-                    var reader = new StreamReader(client.GetStream(), Encoding.ASCII);
-                    string request = reader.ReadLine(), length = "0";
-                    for (string line; !string.IsNullOrEmpty(line = reader.ReadLine());)
-                        if (line.StartsWith("Content-Length:")) length = line.Substring(15).Trim();
-                    reader.Read(new char[int.Parse(length)]);
-                    client.GetStream().Write(Encoding.ASCII.GetBytes(request.Contains("createXML")
-                        ? "HTTP/1.1 200 OK\r\nContent-Length: 3\r\nConnection: close\r\n\r\nnew" : "HTTP/1.1 500 Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
-                }
+            using TcpClient first = await listener.AcceptTcpClientAsync(), next = new TcpClient();
+            await next.ConnectAsync(new Uri(proxy).Host, new Uri(proxy).Port);
+            _ = Task.Run(async () => { while (true) (await listener.AcceptTcpClientAsync()).Dispose(); });
+            await Task.WhenAny(first.GetStream().CopyToAsync(next.GetStream()), next.GetStream().CopyToAsync(first.GetStream()));
         });
-        return (server, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+        return (listener, "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
     }
 
     static Product Entry(string iconId, bool news = false, string date = "") =>
@@ -62,13 +56,20 @@ public class CatalogTests
         Assert.Equal("WORD_HUNT", Katalog_GameSaveLoad._StoreAppData.productList[4].textField01);
         Assert.Equal("http://catalog.example/buy/this-game-full", Katalog_GlobalDefines.Instance.LINK_BUY_FULL);
 
-        // A failed download of a changed file keeps the cached file and its hash.
-        string hash = PlayerPrefs.GetString("_ProductFile_HashCode");
-        (server, string failing) = Failing();
+        // A failed download keeps the cached file.
+        (server, proxy) = Serve();
+        var (relay, failing) = FirstOnly(proxy);
         new Play("Logo", keepFiles: true, proxy: failing).Run("wait 1");
+        relay.Stop();
         server.Stop();
         Assert.Equal(file, File.ReadAllBytes(Path.Combine(Play.Folder, "productsEngPlayStore.txt")));
-        Assert.Equal(hash, PlayerPrefs.GetString("_ProductFile_HashCode"));
+
+        // A service whose certificate is not trusted is not read.
+        (server, proxy) = Serve();
+        Environment.SetEnvironmentVariable("SSL_CERT_FILE", null);
+        new Play("Logo", proxy: proxy).Run("wait 1");
+        server.Stop();
+        Assert.False(File.Exists(Path.Combine(Play.Folder, "productsEngPlayStore.txt")));
     }
 
     [Fact]

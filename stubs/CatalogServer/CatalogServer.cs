@@ -2,26 +2,33 @@
 // URLs in Katalog_GlobalDefines, in origin form or in the absolute form a proxy gets, from its data
 // folder: createXML.php (POST Lang, Store) gives the hash of v.2.1/products<Lang><Store>.txt;
 // v.2.1/... and Images/... are files; getLink.php (POST KeyName, Store) gives the buy link listed
-// in links.txt, or "none".
+// in links.txt, or "none". An https URL arrives through the proxy as a tunnel (CONNECT host:port),
+// served over TLS with a certificate for that host that the stand-in makes itself and appends to
+// CertificateFile: the file that SSL_CERT_FILE names for the player.
 // dotnet run --project stubs/CatalogServer -- PORT
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
 public static class CatalogServer
 {
     public static string DataFolder => Path.Combine(AppContext.BaseDirectory, "data");
+    public static string CertificateFile => Path.Combine(Path.GetTempPath(), "catalog-stand-in-" + Environment.ProcessId + ".pem");
+    static readonly ConcurrentDictionary<string, X509Certificate2> certificates = new ConcurrentDictionary<string, X509Certificate2>();
 
     public static void Main(string[] args)
     {
         TcpListener listener = Start(args.Length > 0 ? int.Parse(args[0]) : 8080);
-        Console.WriteLine("catalogue on http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        Console.WriteLine("catalogue on http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + ", certificates in " + CertificateFile);
         Task.Delay(-1).Wait();
     }
 
@@ -30,6 +37,7 @@ public static class CatalogServer
     {
         var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
+        File.WriteAllText(CertificateFile, string.Concat(certificates.Values.Select(c => c.ExportCertificatePem() + "\n")));
         Task.Run(async () =>
         {
             while (true)
@@ -45,10 +53,19 @@ public static class CatalogServer
     static void Serve(TcpClient client)
     {
         using (client)
-        using (NetworkStream stream = client.GetStream())
         {
+            Stream stream = client.GetStream();
             var reader = new StreamReader(stream, Encoding.ASCII);
             string[] request = (reader.ReadLine() ?? "").Split(' ');
+            if (request[0] == "CONNECT" && request.Length > 1)
+            {
+                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 Connection established\r\n\r\n"));
+                var tls = new SslStream(stream);
+                tls.AuthenticateAsServer(certificates.GetOrAdd(request[1].Split(':')[0], Certificate));
+                reader = new StreamReader(stream = tls, Encoding.ASCII);
+                request = (reader.ReadLine() ?? "").Split(' ');
+            }
             int length = 0;
             for (string line; !string.IsNullOrEmpty(line = reader.ReadLine());)
                 if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) length = int.Parse(line.Substring(15).Trim());
@@ -59,6 +76,18 @@ public static class CatalogServer
             stream.Write(head);
             stream.Write(content);
         }
+    }
+
+    /// <summary>A self-signed certificate for host, added to CertificateFile.</summary>
+    static X509Certificate2 Certificate(string host)
+    {
+        var request = new CertificateRequest("CN=" + host, RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+        var names = new SubjectAlternativeNameBuilder();
+        names.AddDnsName(host);
+        request.CertificateExtensions.Add(names.Build());
+        X509Certificate2 certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddYears(1));
+        lock (certificates) File.AppendAllText(CertificateFile, certificate.ExportCertificatePem() + "\n");
+        return X509CertificateLoader.LoadPkcs12(certificate.Export(X509ContentType.Pfx), null);
     }
 
     static Dictionary<string, string> Form(string body) =>

@@ -1,9 +1,12 @@
 // Stand-in for the engine's WWW and WWWForm: real HTTP through HttpClient, through the proxy that
-// http_proxy names; file:/// URLs read the file.
+// http_proxy names; file:/// URLs read the file. A server's certificate is trusted as the system
+// trusts it, or where SSL_CERT_FILE names a PEM file, when it is one of the certificates there.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -18,12 +21,21 @@ namespace UnityEngine
 
     public sealed class WWW : IDisposable
     {
-        // A client a request, so that http_proxy is read as it is at the time of the request.
+        // A client a request, so that http_proxy and SSL_CERT_FILE are read as they are at the time
+        // of the request.
         static HttpClient Client()
         {
-            string proxy = Environment.GetEnvironmentVariable("http_proxy");
+            string proxy = Environment.GetEnvironmentVariable("http_proxy"), roots = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
             var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
             if (handler.UseProxy) handler.Proxy = new System.Net.WebProxy(proxy);
+            if (!string.IsNullOrEmpty(roots))
+                handler.ServerCertificateCustomValidationCallback = (request, certificate, chain, errors) =>
+                {
+                    if (errors != SslPolicyErrors.RemoteCertificateChainErrors) return errors == SslPolicyErrors.None;
+                    chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+                    chain.ChainPolicy.CustomTrustStore.ImportFromPemFile(roots);
+                    return chain.Build(certificate);
+                };
             return new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(20) };
         }
         readonly Task task;
