@@ -326,7 +326,7 @@ public class GAlphabetic : MonoBehaviour {
 		int _posLoop = soalHurufConvert.Length;
 		string sComplete = string.Empty;
 		for(int j=0;j<_posLoop;j++) {
-			string _itemPos = ((int)soalHurufConvert[j]+18).ToString();
+			string _itemPos = (soalHurufConvert[j]+18).ToString();
 			sComplete = mdl.AddItem(sComplete,_itemPos);
 			sSoal = mdl.CutText(sSoal,_itemPos);
 		}

@@ -43,8 +43,8 @@ public class GBlackCard : MonoBehaviour {
         for(int i=0;i<2;i++){
             jlhDapatAce[i]=0;
             userDapat[i]=-1;            
-			((AutoSpriteControlBase)tblPause[i]).AddValueChangedDelegate( new EZValueChangedDelegate(klikTombol));
-			((AutoSpriteControlBase)tblOptions[i]).AddValueChangedDelegate( new EZValueChangedDelegate(klikTombol));
+			tblPause[i].AddValueChangedDelegate( new EZValueChangedDelegate(klikTombol));
+			tblOptions[i].AddValueChangedDelegate( new EZValueChangedDelegate(klikTombol));
 
         }
         spAce = new UIButtonMaxi[6];

@@ -77,7 +77,7 @@ public class HowToPlay : MonoBehaviour {
 	
 	private void klikTombol(IUIObject obj)
 	{
-		Color BW = (Color)obj.transform.GetComponent<UIButton>().color;
+		Color BW = obj.transform.GetComponent<UIButton>().color;
 		
 		if(BW.a < 1)
 		{

@@ -56,7 +56,7 @@ public class KatalogPrefab : Katalog_Base {
 		
 		if (isConnectionProblem > 0 && conProblem == null)
 		{
-			conProblem = (SpriteText)Instantiate(Resources.Load("Maximize_Katalog/ConnectionProblem", typeof(SpriteText))) as SpriteText;
+			conProblem = (SpriteText)Instantiate(Resources.Load("Maximize_Katalog/ConnectionProblem", typeof(SpriteText)));
 			
 			if (! showKatalog)
 			{
@@ -108,7 +108,7 @@ public class KatalogPrefab : Katalog_Base {
 		
 		for (int jp=0; jp<maxProduk; jp++)
 		{
-			bt_productLink.Add((UIListButton)Instantiate(Resources.Load(pathCommon + "Product", typeof(UIListButton))) as UIListButton);
+			bt_productLink.Add((UIListButton)Instantiate(Resources.Load(pathCommon + "Product", typeof(UIListButton))));
 			
 			bt_productLink[jp].name = "product_"+ jp.ToString();
 			bt_productLink[jp].SetValueChangedDelegate(klikTombolLink);

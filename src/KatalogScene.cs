@@ -43,7 +43,7 @@ public class KatalogScene : Katalog_Base {
 		
 		if (isConnectionProblem > 0 && conProblem == null)
 		{
-			conProblem = (SpriteText)Instantiate(Resources.Load("Maximize_Katalog/ConnectionProblem", typeof(SpriteText))) as SpriteText;
+			conProblem = (SpriteText)Instantiate(Resources.Load("Maximize_Katalog/ConnectionProblem", typeof(SpriteText)));
 			
 			conProblem.name	= "ConnectionProblem";
 			conProblem.Text	= Katalog_Base.getErrorStatus(isConnectionProblem);
@@ -87,7 +87,7 @@ public class KatalogScene : Katalog_Base {
 		
 		for (int jp=0; jp<maxProduk; jp++)
 		{
-			bt_productLink.Add((UIListButton)Instantiate(Resources.Load(pathCommon + "Product", typeof(UIListButton))) as UIListButton);
+			bt_productLink.Add((UIListButton)Instantiate(Resources.Load(pathCommon + "Product", typeof(UIListButton))));
 			
 			bt_productLink[jp].name = "product_"+ jp.ToString();
 			products.Add(GameObject.Find(bt_productLink[jp].name + "/_ProductImage").GetComponent<exSprite>());

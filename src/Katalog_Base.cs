@@ -110,7 +110,7 @@ public class Katalog_Base : MonoBehaviour
     {
         // The Unity object bool conversion is false for both null and destroyed labels, so a label
         // that has already been destroyed is skipped.
-        if ((bool)conProblem)
+        if (conProblem)
         {
             conProblem.Hide(value);
         }
@@ -382,7 +382,7 @@ public class Katalog_Base : MonoBehaviour
         {
             try
             {
-                products[currentLoadPic].renderer.material.mainTexture = (Texture)texDownload;
+                products[currentLoadPic].renderer.material.mainTexture = texDownload;
                 judulGambar[currentLoadPic] = Katalog_GameSaveLoad._StoreAppData.productList[currentLoadPic].iconLink;
             }
             catch { }

@@ -36,7 +36,7 @@ public class MenuUtama : MonoBehaviour {
 
 	SPRITE = GameObject.Find ("SPRITE").gameObject;
 
-	Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+	Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 	    // Both arrays need at least two entries, one per player.
 	    for ( int i = 0 ; i < 2 ; i++ )

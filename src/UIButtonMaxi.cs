@@ -1017,7 +1017,7 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
                         }
                         else
                         {
-                            alphaIgnore = (float)pointOnSprite / 255.0f;
+                            alphaIgnore = pointOnSprite / 255.0f;
                             checkPos = new Vector2((frameInfo.uvs.xMin * sizeUnitsPerUV.x) + ptr.hitInfo.point.x - (transform.position.x - (width / 2f)), (frameInfo.uvs.yMin * sizeUnitsPerUV.y) + ptr.hitInfo.point.y - (transform.position.y - (height / 2f)));
 							if(m_spriteMesh != null)
                             pixelResult = ((Texture2D)m_spriteMesh.texture).GetPixel((int)checkPos.x, (int)checkPos.y);
@@ -1107,7 +1107,7 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
             }
             else if (this != null)
             {
-                alphaIgnore = (float)pointOnSprite / 255.0f;
+                alphaIgnore = pointOnSprite / 255.0f;
 				checkPos = new Vector2((frameInfo.uvs.xMin * sizeUnitsPerUV.x) + ptr.hitInfo.point.x - (transform.position.x - (width / 2f)), (frameInfo.uvs.yMin * sizeUnitsPerUV.y) + ptr.hitInfo.point.y - (transform.position.y - (height / 2f)));
 				if(m_spriteMesh != null)
                 pixelResult = ((Texture2D)m_spriteMesh.texture).GetPixel((int)checkPos.x, (int)checkPos.y);

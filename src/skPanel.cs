@@ -28,8 +28,8 @@ public class skPanel : MonoBehaviour {
         int jlhItem = Item.Length;
         for (int i = 0; i < jlhItem; i++)
         {
-            int noKolom = i % (int)jlhKolom;
-            int noBaris = (i - (i % (int)jlhKolom)) / (int)jlhKolom;
+            int noKolom = i % jlhKolom;
+            int noBaris = (i - (i % jlhKolom)) / jlhKolom;
             Vector3 posNan = rsPos;
             posNan.x += (lebarItem + spasiHorizontal) * noKolom;
             posNan.y += (tinggiItem + spasiVertikal) * noBaris;
