@@ -116,7 +116,7 @@ public class GBlackCard : MonoBehaviour {
                 urut=210;
 			break;
             case 210:
-                skReadyGo xx = (skReadyGo)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfReadyGo", typeof(skReadyGo)), new Vector3(0, 0, 0), Quaternion.identity));
+                skReadyGo spReadyGo = (skReadyGo)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfReadyGo", typeof(skReadyGo)), new Vector3(0, 0, 0), Quaternion.identity));
                 urut = 250;
                 break;
             case 250:
@@ -170,7 +170,7 @@ public class GBlackCard : MonoBehaviour {
                     sfBabak = (skDialogBabak)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfWinBabak", typeof(skDialogBabak)), new Vector3(2000, 0, 0), Quaternion.identity));
                 }
                 StopAllCoroutines();
-                AudioSource tes = (AudioSource)Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/sfxMenang", typeof(AudioSource)), new Vector3(0, 0, -1 + 1000 * GlobalDefines.Instance.MUTESFX), Quaternion.identity);
+                AudioSource swMenang = (AudioSource)Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/sfxMenang", typeof(AudioSource)), new Vector3(0, 0, -1 + 1000 * GlobalDefines.Instance.MUTESFX), Quaternion.identity);
 
                 sfCheer[0].gotoAndStop(0);
                 sfCheer[1].gotoAndStop(2);
@@ -403,7 +403,7 @@ public class GBlackCard : MonoBehaviour {
             {
                 return;
             }
-            AudioSource pl = (AudioSource)Instantiate(Resources.Load ("BELVAVIA_FlipCardBattle/Common/Suara/klik", typeof(AudioSource)),new Vector3(0,0,-1 + 1000 * GlobalDefines.Instance.MUTESFX), Quaternion.identity);
+            AudioSource swKlik = (AudioSource)Instantiate(Resources.Load ("BELVAVIA_FlipCardBattle/Common/Suara/klik", typeof(AudioSource)),new Vector3(0,0,-1 + 1000 * GlobalDefines.Instance.MUTESFX), Quaternion.identity);
 
             StopAllCoroutines();
             if (obj.name.Substring(0, 8) == "tblPause" && GameObject.Find("PAUSE") == null)
@@ -411,7 +411,7 @@ public class GBlackCard : MonoBehaviour {
                 int jenis;
                 int.TryParse(obj.name.Substring(8, 1), out jenis);
 
-                skPause a = (skPause)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Dialog/PAUSE", typeof(skPause)), new Vector3(2000, 0, 0), Quaternion.identity));
+                skPause spPause = (skPause)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Dialog/PAUSE", typeof(skPause)), new Vector3(2000, 0, 0), Quaternion.identity));
 
                 return;
             }
@@ -420,7 +420,7 @@ public class GBlackCard : MonoBehaviour {
             int.TryParse(obj.name.Substring(10, 1), out idxOptions);
             GlobalDefines.Instance.USERAKHIR = idxOptions;
             BGM.Stop();
-            GameObject des = (GameObject)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/System/Options", typeof(GameObject)), new Vector3(0, 0, 2), Quaternion.identity));
+            GameObject options = (GameObject)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/System/Options", typeof(GameObject)), new Vector3(0, 0, 2), Quaternion.identity));
             Vector3 temp = transform.position;
             temp.y = 1000;
             transform.position = temp;

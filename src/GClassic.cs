@@ -161,14 +161,14 @@ public class GClassic : MonoBehaviour {
 						}
 					} // for
 				} // if
-				int a, b;
-				int.TryParse(txtBabak[0].Text, out a);
-				int.TryParse(txtBabak[1].Text, out b);
+				int babak0, babak1;
+				int.TryParse(txtBabak[0].Text, out babak0);
+				int.TryParse(txtBabak[1].Text, out babak1);
 				if (iBabak >= 5) {
-					spEnding.setEnding(a > b ? 0 : 1, a, b);
+					spEnding.setEnding(babak0 > babak1 ? 0 : 1, babak0, babak1);
 					Invoke("CallShowIntertitial", 1f);
 				} else {
-					sfBabak.setBabak(skorUser[0] == skorUser[1] ? 2 : skorUser[0] > skorUser[1] ? 0 : 1, skorUser[0] > skorUser[1] ? a : b);
+					sfBabak.setBabak(skorUser[0] == skorUser[1] ? 2 : skorUser[0] > skorUser[1] ? 0 : 1, skorUser[0] > skorUser[1] ? babak0 : babak1);
 					spEnding = null;
 				} // if
 				urut = 450;

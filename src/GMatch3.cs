@@ -266,11 +266,11 @@ public class GMatch3 : MonoBehaviour {
     void setupSoal() {
         sSoal = string.Empty;
         jlhCocok = 3;
-        int idxInput = Random.Range(0,4);
-        int idxJenisSoal = (idxInput<4)?14:27;
-        iSoal = Random.Range(1,idxJenisSoal+1);
-        sSoal = mdl.CreateSequensialNumber(14*idxInput,14*idxInput+idxJenisSoal-1);
-        iSoal = Random.Range(1,idxJenisSoal+1);
+        int jenisSoal = Random.Range(0,4);
+        int jlhSoal = (jenisSoal<4)?14:27;
+        iSoal = Random.Range(1,jlhSoal+1);
+        sSoal = mdl.CreateSequensialNumber(14*jenisSoal,14*jenisSoal+jlhSoal-1);
+        iSoal = Random.Range(1,jlhSoal+1);
         string urutanSoal = mdl.CreateSequensialNumber(0,jlhKartu-1);
         urutanSoal = mdl.RandomItemInString(urutanSoal);
         int iJlhUrut = mdl.GetItemCount(urutanSoal);
@@ -292,7 +292,7 @@ public class GMatch3 : MonoBehaviour {
             }
             i+=jlhCocok-1;
             iSoal++;
-            if (iSoal>idxJenisSoal) iSoal = 1;
+            if (iSoal>jlhSoal) iSoal = 1;
         }
         for (int i=0; i<2; i++) txtPlayer[i].Text = "0";
         spKartu[0].setBankSoal(sSoal);

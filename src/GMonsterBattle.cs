@@ -332,10 +332,10 @@ public class GMonsterBattle : MonoBehaviour
 					{
 						if(userKalah[i] == false)
 						{
-							int y;
-							int.TryParse(txtPlayer[i].Text,out y);
-							y++;
-							txtPlayer[i].Text = y.ToString();
+							int skor;
+							int.TryParse(txtPlayer[i].Text,out skor);
+							skor++;
+							txtPlayer[i].Text = skor.ToString();
 						}
 					}
 				}

@@ -25,11 +25,11 @@ public class InputNama : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Vector3 posUp = transform.localEulerAngles;
+		Vector3 euler = transform.localEulerAngles;
 		// Adds 180 degrees of z rotation per unit of USERAKTIF, so a value of 1 turns the dialog
 		// upside down. This adds to any rotation the spawner already set.
-		posUp.z += GlobalDefines.Instance.USERAKTIF * 180;
-		transform.localEulerAngles = posUp;
+		euler.z += GlobalDefines.Instance.USERAKTIF * 180;
+		transform.localEulerAngles = euler;
 		
 		this.name = "InputNama";
 		uim = GameObject.Find("UIManager").GetComponent<UIManager>();

@@ -251,15 +251,15 @@ public class Katalog_Base : MonoBehaviour
         string dir = _FileLocation + "/images/";
         if (System.IO.Directory.Exists(dir))
         {
-            string[] temp = System.IO.Directory.GetFiles(dir);
-            for (int i = 0; i < temp.Length; i++)
+            string[] files = System.IO.Directory.GetFiles(dir);
+            for (int i = 0; i < files.Length; i++)
             {
                 bool isNeedToRemove = true;
                 for (int j = 0; j < Katalog_GameSaveLoad._StoreAppData.productList.Length; j++)
                 {
                     // Strips the persistentDataPath + "/images/" prefix to get the bare file name;
                     // this matches _FileLocation because Start sets both to the same path.
-                    if (temp[i].Substring((Application.persistentDataPath + "/images/").Length) == Katalog_GameSaveLoad._StoreAppData.productList[j].iconId)
+                    if (files[i].Substring((Application.persistentDataPath + "/images/").Length) == Katalog_GameSaveLoad._StoreAppData.productList[j].iconId)
                     {
                         isNeedToRemove = false;
                         break;
@@ -268,12 +268,12 @@ public class Katalog_Base : MonoBehaviour
 
                 //kalo file image ada tapi di server kosong (fix remove semua, maksudname jgn di download)
                 //kalo imagenya kosong bbrp(bukan 500 bit/4KB)   ini cuma urusan jumlah bit saja(karena pas kelebihan bandwidth biasaname jadi kosong)
-                if (System.IO.File.ReadAllBytes(temp[i]).Length < 500)
+                if (System.IO.File.ReadAllBytes(files[i]).Length < 500)
                     isNeedToRemove = true;
 
                 if (isNeedToRemove)
                 {
-                    System.IO.File.Delete(temp[i]);
+                    System.IO.File.Delete(files[i]);
                 } 
             }
         }
@@ -289,13 +289,13 @@ public class Katalog_Base : MonoBehaviour
 
         // getImagePath returns null for an iconId that resolves outside the images folder, and
         // such a slot is then treated like one with no icon.
-        string imgDir = getImagePath(dataProducts[currentLoadPic].iconId);
+        string imgPath = getImagePath(dataProducts[currentLoadPic].iconId);
 
         // A slot with no icon link, or with a rejected path, goes straight to FinishLoadOneFile,
         // so the chain still advances.
-        if (dataProducts[currentLoadPic].iconLink != string.Empty && imgDir != null)
+        if (dataProducts[currentLoadPic].iconLink != string.Empty && imgPath != null)
         {
-            if (System.IO.File.Exists(imgDir))
+            if (System.IO.File.Exists(imgPath))
             {
                 StartCoroutine(DownloadImageFromMemori());
             }
@@ -394,13 +394,13 @@ public class Katalog_Base : MonoBehaviour
         yield return new WaitForEndOfFrame();
         // Re-encodes the downloaded texture as PNG and writes it to the cache, so the next run
         // takes the disk path in CekGambarDlu.
-        byte[] encoder = texDownload.EncodeToPNG();
+        byte[] pngBytes = texDownload.EncodeToPNG();
 
         yield return new WaitForEndOfFrame();
         string imgPath = getImagePath(dataProducts[currentLoadPic].iconId);
         if (imgPath != null)
         {
-            System.IO.File.WriteAllBytes(imgPath, encoder);
+            System.IO.File.WriteAllBytes(imgPath, pngBytes);
         }
 
         StartCoroutine(FinishLoadOneFile());

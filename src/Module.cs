@@ -297,13 +297,13 @@ public class Module : MonoBehaviour
         int nCount = GetItemCount(sourceString);
         string str = string.Empty;
 
-        bool b = false;
+        bool swapped = false;
 
         for (int i = 1; i <= nCount; i++) {
             if (GetItemPos(sourceString, i) == oldString) {
-                if (!b) {
+                if (!swapped) {
                     str = AddItem(str, newString);
-                    b = true;
+                    swapped = true;
                 }
             } else {
                 str = AddItem(str, GetItemPos(sourceString, i));
@@ -321,13 +321,13 @@ public class Module : MonoBehaviour
         int nCount = GetItemCount(sourceString);
         string str = string.Empty;
 
-        bool b = false;
+        bool swapped = false;
 
         for (int i = 1; i <= nCount; i++) {
             if (i == pos) {
-                if (!b) {
+                if (!swapped) {
                     str = AddItem(str, swapString);
-                    b = true;
+                    swapped = true;
                 }
             } else {
                 str = AddItem(str, GetItemPos(sourceString, i));
@@ -402,15 +402,15 @@ public class Module : MonoBehaviour
 
         if (inverse) {
             string newSource = string.Empty;
-            string souseString = string.Empty;
+            string newOther = string.Empty;
 
             for (int i = nCount; i >= 1; i--) {
                 newSource = AddItem(newSource, GetItemPos(sourceString, i));
-                souseString = AddItem(souseString, GetItemPos(newOtherString, i));
+                newOther = AddItem(newOther, GetItemPos(newOtherString, i));
             }
 
             sourceString = newSource;
-            sortOtherString = souseString;
+            sortOtherString = newOther;
         }
 
         return sourceString;

@@ -99,14 +99,14 @@ public class SelectMonster : MonoBehaviour {
 		if (obj.name.Substring(0,6)=="sfOpsi")  {
             int urutAvatar;
 			int.TryParse(obj.transform.parent.name.Substring(10,1),out urutAvatar);
-            int xxx;
-			int.TryParse(obj.name.Substring(6,1),out xxx);
-			avatarMonster[urutAvatar].setMonster(xxx);
+            int noMonster;
+			int.TryParse(obj.name.Substring(6,1),out noMonster);
+			avatarMonster[urutAvatar].setMonster(noMonster);
 			if (swrMonster[urutAvatar]!=null) Destroy(swrMonster[urutAvatar].gameObject);
-			swrMonster[urutAvatar]= Instantiate(Resources.Load("NGR_FlipCardBattle/Games/GMonsterBattle/Suara/sfxPilih"+xxx.ToString(),typeof(AudioSource)),new Vector3(0,0,-1+1000*GlobalDefines.Instance.MUTESFX),Quaternion.identity) as AudioSource;
+			swrMonster[urutAvatar]= Instantiate(Resources.Load("NGR_FlipCardBattle/Games/GMonsterBattle/Suara/sfxPilih"+noMonster.ToString(),typeof(AudioSource)),new Vector3(0,0,-1+1000*GlobalDefines.Instance.MUTESFX),Quaternion.identity) as AudioSource;
 			urutAvatar+=GlobalDefines.Instance.USERAKTIF;
 			urutAvatar%=2;
-			jnsMonster[urutAvatar]=xxx;
+			jnsMonster[urutAvatar]=noMonster;
 		}
 	}
 	

@@ -338,10 +338,10 @@ public class skKartu : MonoBehaviour {
 	}
 	public void bukaKartu()
 	{
-		Vector3 pos = spGambar.transform.localEulerAngles;
-		pos.z = user * 180;
+		Vector3 euler = spGambar.transform.localEulerAngles;
+		euler.z = user * 180;
 		spDepan.gotoAndStop(user);
-		spGambar.transform.localEulerAngles = pos;
+		spGambar.transform.localEulerAngles = euler;
 		urut = 260;
 	}
 	void selesaiBuka()
@@ -507,8 +507,8 @@ public class skKartu : MonoBehaviour {
             for (int i = 0; i < jlhSisa; i++)
             {
                 string namaKartu = "Kartu" + mdl.GetItemPos(SisaKartu, i + 1);
-                bool bolehBuka = GameObject.Find(namaKartu).GetComponent<skKartu>().apakahTerbuka();
-                if (bolehBuka == true)
+                bool terbuka = GameObject.Find(namaKartu).GetComponent<skKartu>().apakahTerbuka();
+                if (terbuka == true)
                 {
                     user = GameObject.Find(namaKartu).GetComponent<skKartu>().spDepan.GetCurrentFrame();
                     noPemenang = i;
