@@ -159,7 +159,7 @@ public class GAlphabetic : MonoBehaviour {
 					}
 					if(userMenang[i]) {
 						StopAllCoroutines();
-						if(iBabak>=4 && userMenang[0] != userMenang[1]) {
+						if(iBabak>=(GlobalDefines.Instance.JUMLAHBABAK-1) && userMenang[0] != userMenang[1]) {
 							spEnding = Instantiate(Resources.Load("NGR_FlipCardBattle/Common/sfEnding",typeof(skDialogWin)),new Vector3(2000,0,0),Quaternion.identity) as skDialogWin;
 						}
 						else {
@@ -170,7 +170,7 @@ public class GAlphabetic : MonoBehaviour {
 						}
 						
 						for(int j=0;j<2;j++) {
-							for(int j1=sAmbilSoal.Length,k=0;k<j1;k++) {
+							for(int k=0;k<sAmbilSoal.Length;k++) {
 								Destroy(sfPapanSoal[j,k].gameObject);
 							}
 						}
@@ -221,7 +221,7 @@ public class GAlphabetic : MonoBehaviour {
 				int.TryParse(txtPlayer[0].Text,out skorPemain);
 				int skorLawan;
 				int.TryParse(txtPlayer[1].Text,out skorLawan);
-				if(iBabak >= 5) {
+				if(iBabak >= GlobalDefines.Instance.JUMLAHBABAK) {
 					spEnding.setEnding(skorPemain>skorLawan ? 0 : 1,skorPemain,skorLawan);
 					Invoke("CallShowIntertitial",1);
 				}
@@ -233,7 +233,7 @@ public class GAlphabetic : MonoBehaviour {
 				break;
 			case 450:
 				if(spEnding == null && sfBabak == null && GameObject.Find("Options") == null) {
-					if(iBabak>=5) {
+					if(iBabak>=GlobalDefines.Instance.JUMLAHBABAK) {
 						iBabak=0;
 						txtPlayer[0].Text = "0";
 						txtPlayer[1].Text = "0";
@@ -323,9 +323,8 @@ public class GAlphabetic : MonoBehaviour {
 		sSoal = string.Empty;
 		jlhCocok = 1;
 		sSoal = mdl.CreateSequensialNumber(83,108);
-		int _posLoop = soalHurufConvert.Length;
 		string sComplete = string.Empty;
-		for(int j=0;j<_posLoop;j++) {
+		for(int j=0;j<soalHurufConvert.Length;j++) {
 			string _itemPos = (soalHurufConvert[j]+18).ToString();
 			sComplete = mdl.AddItem(sComplete,_itemPos);
 			sSoal = mdl.CutText(sSoal,_itemPos);

@@ -164,7 +164,7 @@ public class GBlackCard : MonoBehaviour {
                 }
 			break;
             case 400:
-                if(iBabak>=4 && jlhDapatAce[0]!=jlhDapatAce[1]){
+                if(iBabak>=(GlobalDefines.Instance.JUMLAHBABAK-1) && jlhDapatAce[0]!=jlhDapatAce[1]){
                     spEnding = (skDialogWin)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfEnding", typeof(skDialogWin)), new Vector3(2000, 0, 0), Quaternion.identity));
                 }else{
                     sfBabak = (skDialogBabak)(Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfWinBabak", typeof(skDialogBabak)), new Vector3(2000, 0, 0), Quaternion.identity));
@@ -199,7 +199,7 @@ public class GBlackCard : MonoBehaviour {
                 int pa, pb;
                 int.TryParse(txtPlayer[0].Text, out pa);
                 int.TryParse(txtPlayer[1].Text, out pb);
-                if (iBabak >= 5)
+                if (iBabak >= GlobalDefines.Instance.JUMLAHBABAK)
                 {
                     spEnding.setEnding(pa > pb ? 0 : 1, pa, pb);
                     Invoke("CallShowIntertitial", 1f);
@@ -215,7 +215,7 @@ public class GBlackCard : MonoBehaviour {
             case 450:
                 if (spEnding == null && sfBabak == null && GameObject.Find("Options")==null)
                 {                    
-                    if (iBabak >= 5)
+                    if (iBabak >= GlobalDefines.Instance.JUMLAHBABAK)
                     {
                         iBabak = 0;
                         txtPlayer[0].Text = "0";

@@ -136,7 +136,7 @@ public class GClassic : MonoBehaviour {
 						int.TryParse(txtPlayer[i].Text, out skorUser[i]);
 					} // for
 					AudioSource swMenang = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/sfxMenang", typeof(AudioSource)), new Vector3(0f, 0f, -1f + 1000 * GlobalDefines.Instance.MUTESFX), Quaternion.identity) as AudioSource;
-					if (iBabak >= 4 && skorUser[0] != skorUser[1]) {
+					if (iBabak >= (GlobalDefines.Instance.JUMLAHBABAK - 1) && skorUser[0] != skorUser[1]) {
 						spEnding = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfEnding", typeof(skDialogWin)), new Vector3(2000f, 0f, 0f), Quaternion.identity) as skDialogWin;
 					} else {
 						sfBabak = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfWinBabak", typeof(skDialogBabak)), new Vector3(2000f, 0f, 0f), Quaternion.identity) as skDialogBabak;
@@ -164,7 +164,7 @@ public class GClassic : MonoBehaviour {
 				int babak0, babak1;
 				int.TryParse(txtBabak[0].Text, out babak0);
 				int.TryParse(txtBabak[1].Text, out babak1);
-				if (iBabak >= 5) {
+				if (iBabak >= GlobalDefines.Instance.JUMLAHBABAK) {
 					spEnding.setEnding(babak0 > babak1 ? 0 : 1, babak0, babak1);
 					Invoke("CallShowIntertitial", 1f);
 				} else {
@@ -175,7 +175,7 @@ public class GClassic : MonoBehaviour {
 				break;
 			case 450:
 				if (spEnding == null && sfBabak == null && GameObject.Find("Options") == null) {
-					if (iBabak >= 5) {
+					if (iBabak >= GlobalDefines.Instance.JUMLAHBABAK) {
 						iBabak = 0;
 						txtBabak[0].Text = "0";
 						txtBabak[1].Text = "0";

@@ -310,7 +310,7 @@ public class GMonsterBattle : MonoBehaviour
 			case 320:
 				// Menang
 				AudioSource swMenang = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/Suara/sfxMenang",typeof(AudioSource)),new Vector3(0,0,-1+(1000*GlobalDefines.Instance.MUTESFX)),Quaternion.identity) as AudioSource;
-				if((iBabak >= 4) && (userKalah[0] != userKalah[1]))
+				if((iBabak >= GlobalDefines.Instance.JUMLAHBABAK-1) && (userKalah[0] != userKalah[1]))
 				{
 					sfEnding = Instantiate(Resources.Load("BELVAVIA_FlipCardBattle/Common/sfEnding",typeof(skDialogWin)),new Vector3(2000,0,0),Quaternion.identity) as skDialogWin;
 				}
@@ -346,7 +346,7 @@ public class GMonsterBattle : MonoBehaviour
 				int.TryParse(txtPlayer[0].Text,out p1);
 				int.TryParse(txtPlayer[1].Text,out p2);
 				
-				if(iBabak >= 5)
+				if(iBabak >= GlobalDefines.Instance.JUMLAHBABAK)
 				{
 					sfEnding.setEnding((p1>p2)?0:1,p1,p2);
 				
@@ -367,7 +367,7 @@ public class GMonsterBattle : MonoBehaviour
 				if((sfEnding == null) && (sfBabak == null) && GameObject.Find("Options") == null)
 				{
 					// Cek Ganti Main
-					if(iBabak >= 5)
+					if(iBabak >= GlobalDefines.Instance.JUMLAHBABAK)
 					{
 						iBabak = 0;
 

@@ -308,7 +308,7 @@ public class skKartu : MonoBehaviour {
 		}
 		else
 		{
-			sudut = mdl.ambilSudut(titikTengah, posTerakhir) * 0.0174532925f;
+			sudut = mdl.ambilSudut(titikTengah, posTerakhir) * Mathf.Deg2Rad;
 			Vector3 posAwal = posTerakhir;
 			posAwal.x += 1000 * Mathf.Cos(sudut);
 			posAwal.y += 1000 * Mathf.Sin(sudut);
