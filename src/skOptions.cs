@@ -240,31 +240,31 @@ public class skOptions : MonoBehaviour
 		}
 		else if (obj.name == "tblSound" || obj.name == "tblMusik")
 		{
-			UIButtonMaxi scaleButton = obj.transform.GetComponent<UIButtonMaxi>();
-			int iScaleOn = scaleButton.GetCurrentFrame();
+			UIButtonMaxi muteButton = obj.transform.GetComponent<UIButtonMaxi>();
+			int iMute = muteButton.GetCurrentFrame();
 			
 			// The two frames alternate: 0 becomes 1, and 1 wraps to 0 through modulo 2.
-			iScaleOn++;
-			iScaleOn = iScaleOn%2;
+			iMute++;
+			iMute = iMute%2;
 			
-			scaleButton.gotoAndStop(iScaleOn);
+			muteButton.gotoAndStop(iMute);
 			
 			if (obj.name == "tblSound")
 			{
-				GlobalDefines.Instance.MUTESFX = iScaleOn;
+				GlobalDefines.Instance.MUTESFX = iMute;
 				// This uses the same anchor offset as Start: 1 gives z 999, and 0 gives z -1.
-				spSFX.transform.position = new Vector3(0, 0, -1 + (1000 * iScaleOn));
+				spSFX.transform.position = new Vector3(0, 0, -1 + (1000 * iMute));
 			}
 			else
 			{
-				GlobalDefines.Instance.MUTEMUSIK = iScaleOn;			
+				GlobalDefines.Instance.MUTEMUSIK = iMute;			
 				// BGMUmum must exist, which Start ensures, while BGMGame exists only during a
 				// match, hence the null check.
-				GameObject.Find("BGMUmum").transform.position = new Vector3(0, 0, -1 + (1000 * iScaleOn));
+				GameObject.Find("BGMUmum").transform.position = new Vector3(0, 0, -1 + (1000 * iMute));
 			
 				if (GameObject.Find("BGMGame") != null)
 				{
-					GameObject.Find("BGMGame").transform.position = new Vector3(0, 0, -1 + (1000 * iScaleOn));
+					GameObject.Find("BGMGame").transform.position = new Vector3(0, 0, -1 + (1000 * iMute));
 				}
 			}
 			
