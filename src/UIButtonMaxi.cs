@@ -993,8 +993,6 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
 			return;
 		}
 
-        bool isMouseOverBool = true;
-
         if (!IsHidden() && this != null)
         {
             if (bolehCekOver)
@@ -1078,7 +1076,7 @@ public class UIButtonMaxi : UIButton, IFrameAnimatable, IObjMaxi
                     bolehCekOver = true;
                 }
 
-            }else if(isMouseOver == isMouseOverBool){
+            }else if(isMouseOver == true){
 
 				if(mouseEvt != MouseEvent.MOUSEOVER)
 				{
