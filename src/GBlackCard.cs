@@ -328,9 +328,9 @@ public class GBlackCard : MonoBehaviour {
 	void setupSoal(){
         sSoal = string.Empty;
         
-        int tp = Random.Range(0,5);
-        int jjbuang = tp<4?14:27;
-        sSoal = mdl.CreateSequensialNumber(14 * tp, 14 * tp + jjbuang - 1);
+        int jenisSoal = Random.Range(0,5);
+        int jlhSoal = jenisSoal<4?14:27;
+        sSoal = mdl.CreateSequensialNumber(14 * jenisSoal, 14 * jenisSoal + jlhSoal - 1);
 
         sSoal = "113," + sSoal;
 

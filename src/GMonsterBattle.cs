@@ -442,13 +442,13 @@ public class GMonsterBattle : MonoBehaviour
 		sSoal = string.Empty;
 		jlhCocok = 2;
 		
-		int r = Random.Range(0,5);
-		int jby = (r<4)?14:27;
+		int jenisSoal = Random.Range(0,5);
+		int jlhSoal = (jenisSoal<4)?14:27;
 		
-		sSoal = mdl.CreateSequensialNumber(14*r,(14*r)+jby-1);
+		sSoal = mdl.CreateSequensialNumber(14*jenisSoal,(14*jenisSoal)+jlhSoal-1);
 		sSoal = "109,110,111,112,"+sSoal;
 
-		jby = mdl.GetItemCount(sSoal);
+		jlhSoal = mdl.GetItemCount(sSoal);
 		iSoal = 1;
 		
 		string sUrut = mdl.CreateSequensialNumber(0,jlhKartu-1);
@@ -489,7 +489,7 @@ public class GMonsterBattle : MonoBehaviour
 			i+=(jlhCocok-1);
 			iSoal++;
 			
-			if(iSoal >= jby) iSoal = 1;
+			if(iSoal >= jlhSoal) iSoal = 1;
 		}
 		
 		spKartu[0].setBankSoal(sSoal);
