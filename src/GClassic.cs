@@ -242,18 +242,18 @@ public class GClassic : MonoBehaviour {
 	void setupSoal() {
 		sSoal = string.Empty;
 		jlhCocok = 2;
-		int i = Random.Range(0, 5), jlh = (i < 4 ? 14 : 27);
-		sSoal = mdl.CreateSequensialNumber(14 * i, 14 * i + jlh - 1);
-		jlh = mdl.GetItemCount(sSoal);
+		int jenisSoal = Random.Range(0, 5), jlhSoal = (jenisSoal < 4 ? 14 : 27);
+		sSoal = mdl.CreateSequensialNumber(14 * jenisSoal, 14 * jenisSoal + jlhSoal - 1);
+		jlhSoal = mdl.GetItemCount(sSoal);
 		iSoal = 1;
 		string sOrder = mdl.CreateSequensialNumber(0, jlhKartu - 1);
 		sOrder = mdl.RandomItemInString(sOrder);
 		int jlhOrder = mdl.GetItemCount(sOrder);
-		for (int i2 = 0; i2 < jlhOrder; i2++) {
+		for (int i = 0; i < jlhOrder; i++) {
 			int soalAktif, kartuAktif;
 			int.TryParse(mdl.GetItemPos(sSoal, iSoal), out soalAktif);
 			for (int h = 0; h < jlhCocok; h++) {
-				int.TryParse(mdl.GetItemPos(sOrder, i2 + h + 1), out kartuAktif);
+				int.TryParse(mdl.GetItemPos(sOrder, i + h + 1), out kartuAktif);
 				spKartu[kartuAktif].Reset();
 				spKartu[kartuAktif].spBelakang.gotoAndStop(3);
 				spKartu[kartuAktif].jlhBuka = jlhCocok;
@@ -262,18 +262,18 @@ public class GClassic : MonoBehaviour {
 				spKartu[kartuAktif].titikSusun = spKartu[kartuAktif].transform.position;
 				spKartu[kartuAktif].titikSusun.z = skp.transform.position.z;
 				spKartu[kartuAktif].masukkanKartu();
-				if ((i2 + h + 1) >= jlhOrder) {
+				if ((i + h + 1) >= jlhOrder) {
 					h = jlhCocok;
 				} // if
 			} // for
-			i2 += jlhCocok - 1;
+			i += jlhCocok - 1;
 			iSoal++;
-			if (iSoal > jlh) {
+			if (iSoal > jlhSoal) {
 				iSoal = 1;
 			} // if
 		} // for
-		for (int i2 = 0; i2 < 2; i2++) {
-			txtPlayer[i2].Text = "0";
+		for (int i = 0; i < 2; i++) {
+			txtPlayer[i].Text = "0";
 		} // for
 	} // setupSoal
 
