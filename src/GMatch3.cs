@@ -123,7 +123,7 @@ public class GMatch3 : MonoBehaviour {
                     sfCheer[0].playAnimCode(0);
                     sfCheer[1].playAnimCode(1);
                 }
-                waktuLalu = Time.time-(1-spWaktu[0].Value)*60;
+                waktuLalu = Time.time-(1-spWaktu[0].Value)*totalWaktu;
                 urut = 300;
                 break;
 
@@ -152,8 +152,8 @@ public class GMatch3 : MonoBehaviour {
 
                     urut = 400;
                 }
-                spWaktu[0].Value = waktu*1.0f/totalWaktu;
-                spWaktu[1].Value = waktu*1.0f/totalWaktu;
+                spWaktu[0].Value = waktu/totalWaktu;
+                spWaktu[1].Value = waktu/totalWaktu;
                 break;
             
             case 400:
